@@ -862,7 +862,7 @@ public sealed class InstrumentForm : Form
         this.wdgInst.ContextMenuStrip = this.cmsInstContext;
         this.wdgInst.Cursor = Cursors.Default;
         this.wdgInst.HideFocusRectangle = true;
-        this.wdgInst.InstrumentationStream = resources.GetString("");
+        this.wdgInst.InstrumentationStream = resources.GetString("wdgInst.InstrumentationStream");
         this.wdgInst.Location = new Point(0, 0);
         this.wdgInst.Name = "wdgInst";
         this.wdgInst.Size = new Size(260, 260);

@@ -371,6 +371,7 @@ public sealed class MainForm: System.Windows.Forms.Form
             if (buttonArray.Contains(MemoryMap.ButtonData.data.ButtonPressed) && MemoryMap.ButtonData.data.ButtonPressed == "AcPwr") 
             {
                 ToggleAcPower("Left");
+                MemoryMap.ButtonData.removeButtonPress();
             }
             if (Utility.InstrumentSettings.instrumentLighting == "Keypad") 
             {
