@@ -151,29 +151,13 @@ public sealed class CabinTempPA24Tests : IDisposable
     [Fact]
     public void StartedWithArgumentsUsesThePanelsIniAndHoldsTheLock()
     {
-        string folder = Path.Combine(Path.GetTempPath(), "CabinTempPA24Panel") + Path.DirectorySeparatorChar;
-        string ini = folder + "CabinTempPA24_Panel1_instrument3.ini";
-        Directory.CreateDirectory(folder);
+        string ini = Path.Combine(Path.GetTempPath(), "CabinTempPA24", "CabinTempPA24_Panel1_instrument3.ini");
+        Directory.CreateDirectory(Path.GetDirectoryName(ini));
         File.Delete(ini);
-        Drive.RunWithArguments("CabinTempPA24", folder, "false", "49100", () =>
-        {
-            Drive.XInput("mousemove", "20", "10", "click", "4");
-            return File.Exists(ini);
-        });
-        Assert.Contains("zoomScale=1.0", File.ReadAllText(ini));
-
+        Drive.WheelWithArguments("CabinTempPA24", "false", "AcPwr");
         string saved = File.ReadAllText(ini);
-        Drive.Sim("ButtonData.ButtonPressed=AcPwr");
-        Drive.RunWithArguments("CabinTempPA24", folder, "true", "49100", () =>
-        {
-            MemoryMap.ButtonData.read();
-            if (MemoryMap.ButtonData.data.ButtonPressed != "")
-            {
-                return false;
-            }
-            Drive.XInput("mousemove", "20", "10", "click", "4", "sleep", "1");
-            return true;
-        });
+        Assert.Contains("zoomScale=1.0075", saved);
+        Drive.WheelWithArguments("CabinTempPA24", "true", "AcPwr");
         Assert.Equal(saved, File.ReadAllText(ini));
     }
 }

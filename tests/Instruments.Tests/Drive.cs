@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Timer = System.Windows.Forms.Timer;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -79,6 +80,52 @@ internal static class Drive
         {
             instrument.Kill();
             instrument.WaitForExit();
+        }
+    }
+
+    // Starts a built program with the 11 arguments and, once its read timer has taken the button press,
+    // turns the mouse wheel on its window. Returns the dataFilePath that it was given.
+    public static string WheelWithArguments(string program, string lockInstrument, string button)
+    {
+        string folder = Path.Combine(Path.GetTempPath(), program) + Path.DirectorySeparatorChar;
+        Directory.CreateDirectory(folder);
+        Sim("ButtonData.ButtonPressed=" + button);
+        RunWithArguments(program, folder, lockInstrument, "49100", () =>
+        {
+            MemoryMap.ButtonData.read();
+            if (MemoryMap.ButtonData.data.ButtonPressed != "")
+            {
+                return false;
+            }
+            XInput("mousemove", "20", "10", "click", "4", "sleep", "1");
+            return true;
+        });
+        return folder;
+    }
+
+    // Answers the modal dialog that the menu item opens.
+    public static void Dialog(ToolStripMenuItem menuItem, Action<Form> answer)
+    {
+        using (Timer timer = new Timer { Interval = 100 })
+        {
+            timer.Tick += (sender, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                if (dialog != null)
+                {
+                    timer.Stop();
+                    try
+                    {
+                        answer(dialog);
+                    }
+                    finally
+                    {
+                        dialog.Close();
+                    }
+                }
+            };
+            timer.Start();
+            menuItem.PerformClick();
         }
     }
 
