@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.IO.MemoryMappedFiles;
 using System.Runtime.InteropServices;
@@ -35,12 +36,7 @@ namespace MemoryMap
         public static void read()
         {
             byte[] bytes = new byte[Size];
-            using (FileStream file = Open())
-            using (MemoryMappedFile map = MemoryMappedFile.CreateFromFile(file, null, Size, MemoryMappedFileAccess.ReadWrite, HandleInheritability.None, false))
-            using (MemoryMappedViewAccessor view = map.CreateViewAccessor(0, Size))
-            {
-                view.ReadArray(0, bytes, 0, Size);
-            }
+            Map(view => view.ReadArray(0, bytes, 0, Size));
             GCHandle pinned = GCHandle.Alloc(bytes, GCHandleType.Pinned);
             data = (T)Marshal.PtrToStructure(pinned.AddrOfPinnedObject(), typeof(T));
             pinned.Free();
@@ -53,11 +49,16 @@ namespace MemoryMap
             GCHandle pinned = GCHandle.Alloc(bytes, GCHandleType.Pinned);
             Marshal.StructureToPtr(data, pinned.AddrOfPinnedObject(), false);
             pinned.Free();
+            Map(view => view.WriteArray(0, bytes, 0, Size));
+        }
+
+        private static void Map(Action<MemoryMappedViewAccessor> use)
+        {
             using (FileStream file = Open())
             using (MemoryMappedFile map = MemoryMappedFile.CreateFromFile(file, null, Size, MemoryMappedFileAccess.ReadWrite, HandleInheritability.None, false))
             using (MemoryMappedViewAccessor view = map.CreateViewAccessor(0, Size))
             {
-                view.WriteArray(0, bytes, 0, Size);
+                use(view);
             }
         }
 
