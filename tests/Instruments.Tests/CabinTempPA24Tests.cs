@@ -151,6 +151,7 @@ public sealed class CabinTempPA24Tests : IDisposable
     [Fact]
     public void StartedWithArgumentsUsesThePanelsIniAndHoldsTheLock()
     {
+        form.Dispose();
         string ini = Path.Combine(Path.GetTempPath(), "CabinTempPA24", "CabinTempPA24_Panel1_instrument3.ini");
         Directory.CreateDirectory(Path.GetDirectoryName(ini));
         File.Delete(ini);

@@ -231,6 +231,7 @@ public sealed class EC1320Tests : IDisposable
     [Fact]
     public void StartedWithArgumentsUsesThePanelsIniAndHoldsTheLock()
     {
+        form.Dispose();
         string ini = Path.Combine(Path.GetTempPath(), "EC1320", "EC1320_Panel1_instrument3.ini");
         Directory.CreateDirectory(Path.GetDirectoryName(ini));
         File.Delete(ini);

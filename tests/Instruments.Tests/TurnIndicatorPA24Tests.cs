@@ -316,6 +316,7 @@ public sealed class TurnIndicatorPA24Tests : IDisposable
     [Fact]
     public void StartedWithArgumentsSendsToTheGivenPortsUsesThePanelsIniAndHoldsTheLock()
     {
+        form.Dispose();
         string folder = Path.Combine(Path.GetTempPath(), "TurnIndicatorPA24") + Path.DirectorySeparatorChar;
         string ini = folder + "\\Panel1\\3.ini";
         Directory.CreateDirectory(folder);
