@@ -18,7 +18,7 @@ namespace Utility
         // Nothing sets it: the trial timer stays in force.
         public static bool instrumentLicensed;
         public static bool showBezel = true;
-        public static int valueReadInterval = 100;
+        public static int valueReadInterval = 500;
         public static int defaultStepping = 5;
         public static string instrumentLighting = "";
         public static bool enableNightMode;

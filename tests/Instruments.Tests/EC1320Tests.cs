@@ -92,6 +92,23 @@ public sealed class EC1320Tests : IDisposable
     }
 
     [Fact]
+    public void EnduranceIsZeroOnceFuelFlowStopsAndTheReadsGoOn()
+    {
+        Drive.Sim("FuelData.TotalFuelAvail=60", "FuelData.FuelFlow1=12");
+        Read();
+        Drive.Sim("FuelData.FuelFlow1=0");
+        // Reads that come before the needle's steps are done, until the needle has settled.
+        for (int i = 0; i < 800; i++)
+        {
+            Read(3);
+        }
+        Assert.Equal(0, Element<Slider>("endurance1").Value);
+        Drive.Sim("AcfSystemsData.Battery1Volts=13.5");
+        Read();
+        Assert.Equal(13.5, Element<Slider>("batteryamps").Value, 6);
+    }
+
+    [Fact]
     public void ReadingsTurnRedAtTheirLimitsAndWhiteBelow()
     {
         string[] arrows = { "reading2arrow", "reading3arrow", "reading4arrow", "reading5arrow", "reading6arrow", "reading7arrow" };

@@ -47,7 +47,7 @@ public sealed class UtilityTests
         }
         finally
         {
-            StartUp.parseCommandLine(new[] { "program", dataFilePath, "", "0", "false", "true", "100", "5", "", "false", "127.0.0.1", "49100" });
+            StartUp.parseCommandLine(new[] { "program", dataFilePath, "", "0", "false", "true", "500", "5", "", "false", "127.0.0.1", "49100" });
         }
     }
 

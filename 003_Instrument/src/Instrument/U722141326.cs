@@ -120,6 +120,7 @@ public sealed class InstrumentForm : Form
         if (commandLineArgs.Length >= 12)
         {
             StartUp.parseCommandLine(commandLineArgs);
+            turnPower = InstrumentSettings.defaultStepping;
             ApplicationSettings.iniPathInstrument = ApplicationSettings.dataFilePath +
             @"\" + InstrumentSettings.panelName + @"\" + InstrumentSettings.instrumentNumber + @".ini";
 

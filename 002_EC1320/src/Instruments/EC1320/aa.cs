@@ -139,6 +139,7 @@ public sealed class InstrumentForm : Form
         if (commandLineArgs.Length >= 12)
         {
             global::Utility.StartUp.parseCommandLine(commandLineArgs);
+            steppingCount = global::Utility.InstrumentSettings.defaultStepping;
             global::Utility.ApplicationSettings.iniPathInstrument = global::Utility.ApplicationSettings.dataFilePath + StringDecoder.ak(-1306514659) + global::Utility.InstrumentSettings.panelName + StringDecoder.ak(-1306514669) + global::Utility.InstrumentSettings.instrumentNumber + StringDecoder.ak(-1306514655);
             exittoolStripMenuItem.Visible = false;
             toolStripSeparator2.Visible = false;
@@ -579,7 +580,7 @@ public sealed class InstrumentForm : Form
 
 
             double enduranceTime = 0;
-            if (fuelAvail.Value > 0 && instantfueldemand.Value > 0)
+            if (fuelAvail.Value > 0 && instantfueldemand.Value > 0 && global::MemoryMap.FuelData.data.FuelFlow1 > 0)
                 enduranceTime = Math.Round((fuelAvail.Value / instantfueldemand.Value), 2);
 
 
