@@ -101,12 +101,13 @@ public sealed class CabinTempPA24Tests : IDisposable
         Assert.Equal(1.0675, double.Parse(IniFiles.ReadInstrumentIni("iwData0", "zoomScale")), 6);
         Drive.Field<ToolStripMenuItem>(form, "resetZoomMenuItem").PerformClick();
         Assert.Equal(new System.Drawing.Size(120, 60), form.Size);
+        Drive.Key(widget, Keys.Add);
 
         ToolStripMenuItem alwaysOnTop = Drive.Field<ToolStripMenuItem>(form, "alwaysOnTopMenuItem");
         alwaysOnTop.PerformClick();
         Assert.False(Drive.Field<ToolStripMenuItem>(form, "resetZoomMenuItem").Enabled);
         Drive.Mouse(widget, "Wheel", 10, 10, 1200);
-        Assert.Equal(new System.Drawing.Size(120, 60), form.Size);
+        Assert.Equal(new System.Drawing.Size(121, 60), form.Size);
         Drive.Key(widget, Keys.Add);
         form.Location = new System.Drawing.Point(30, 40);
         Drive.Handle(form, "MainForm_Deactivate");

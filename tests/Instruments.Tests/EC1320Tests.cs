@@ -200,11 +200,12 @@ public sealed class EC1320Tests : IDisposable
         Assert.Equal(1.0675, double.Parse(IniFiles.ReadInstrumentIni("iwData0", "zoomScale")), 6);
         Drive.Field<ToolStripMenuItem>(form, "refreshToolStripMenuItem").PerformClick();
         Assert.Equal(new Size(440, 600), form.Size);
+        Drive.Key(widget, Keys.Add);
 
         Drive.Field<ToolStripMenuItem>(form, "lockToolStripMenuItem").PerformClick();
         Assert.False(Drive.Field<ToolStripMenuItem>(form, "refreshToolStripMenuItem").Enabled);
         Drive.Mouse(widget, "Wheel", 10, 10, 1200);
-        Assert.Equal(new Size(440, 600), form.Size);
+        Assert.Equal(new Size(443, 604), form.Size);
         Drive.Key(widget, Keys.Add);
         form.Location = new Point(30, 40);
         Drive.Handle(form, "InstrumentForm_Deactivate");

@@ -273,6 +273,8 @@ public sealed class TurnIndicatorPA24Tests : IDisposable
 
         Drive.Field<ToolStripMenuItem>(form, "lockToolStripMenuItem").PerformClick();
         Assert.False(Drive.Field<ToolStripMenuItem>(form, "autoResizeToolStripMenuItem").Enabled);
+        Drive.Mouse(widget, "Wheel", 10, 10, 1200);
+        Assert.Equal(new Size(260, 260), form.Size);
         form.Location = new Point(30, 40);
         Drive.Handle(form, "saveChanges");
 

@@ -218,9 +218,12 @@ public sealed class InstrumentForm : Form
         {
             increment = -0.0075;
         }
-        this.zoomScale += increment;
-        this.Scale(this.zoomScale);
-        SaveWindowLocation();
+        if (zoomLock == false)
+        {
+            this.zoomScale += increment;
+            this.Scale(this.zoomScale);
+            SaveWindowLocation();
+        }
     }
 
     private void SaveWindowLocation()
@@ -598,11 +601,11 @@ public sealed class InstrumentForm : Form
             grpBezel.Visible = InstrumentSettings.showBezel;
             if (grpBezel.Visible)
             {
-                bezelToolStripMenuItem.Text = "Show Bezel";
+                bezelToolStripMenuItem.Text = StringLookup.ar(1019735284);
             }
             else
             {
-                bezelToolStripMenuItem.Text = StringLookup.ar(1019735284);
+                bezelToolStripMenuItem.Text = "Show Bezel";
             }
             bezelToolStripMenuItem.Checked = false;
         }
@@ -643,7 +646,7 @@ public sealed class InstrumentForm : Form
         Element element = wdgInst.GetElementAt(e.X, e.Y);
         wdgInst.ContextMenuStrip = null;
 
-        if (string.Compare(element.Name, "hitregion") != 0 && string.Compare(element.Name, "pointerRegion") != 0)
+        if (string.Compare(element?.Name, "hitregion") != 0 && string.Compare(element?.Name, "pointerRegion") != 0)
         {
             if (e.Button == System.Windows.Forms.MouseButtons.Left)
             {
@@ -742,7 +745,7 @@ public sealed class InstrumentForm : Form
 
     private void Instrument_MouseMove(object sender, MouseEventArgs e)
     {
-        if (string.Compare(wdgInst.GetElementAt(e.X, e.Y).Name, "hitregion") == 0)
+        if (string.Compare(wdgInst.GetElementAt(e.X, e.Y)?.Name, "hitregion") == 0)
         {
             this.Cursor = Cursors.Hand;
             this.ContextMenuStrip = null;
@@ -757,17 +760,18 @@ public sealed class InstrumentForm : Form
     private void lockToolStripMenuItem_Click(object sender, EventArgs e)
     {
         autoResizeToolStripMenuItem.Enabled = !lockToolStripMenuItem.Checked;
+        zoomLock = lockToolStripMenuItem.Checked;
     }
 
     private void bezelToolStripMenuItem_Click(object sender, EventArgs e)
     {
         if (bezelToolStripMenuItem.Checked && bezelToolStripMenuItem.Text == "Show Bezel")
         {
-            IniFiles.WriteInstrumentIni(StringLookup.ar(1019735222), StringLookup.ar(1019735234), false.ToString());
+            IniFiles.WriteInstrumentIni(StringLookup.ar(1019735222), StringLookup.ar(1019735234), true.ToString());
         }
         else if (bezelToolStripMenuItem.Checked && bezelToolStripMenuItem.Text == StringLookup.ar(1019735284))
         {
-            IniFiles.WriteInstrumentIni(StringLookup.ar(1019735222), StringLookup.ar(1019735234), true.ToString());
+            IniFiles.WriteInstrumentIni(StringLookup.ar(1019735222), StringLookup.ar(1019735234), false.ToString());
         }
         else
         {

@@ -376,7 +376,7 @@ public sealed class InstrumentForm : Form
     private void InstrumentForm_MouseDown(object sender, MouseEventArgs e)
     {
         PerpetuumSoft.Instrumentation.Model.Element element = widget1.GetElementAt(e.X, e.Y);
-        if (string.Compare(element.Name, StringDecoder.ak(-1306513920)) != 0 && string.Compare(element.Name, StringDecoder.ak(-1306513903)) != 0)
+        if (string.Compare(element?.Name, StringDecoder.ak(-1306513920)) != 0 && string.Compare(element?.Name, StringDecoder.ak(-1306513903)) != 0)
         {
             //drag
             if (e.Button == System.Windows.Forms.MouseButtons.Left)
@@ -434,9 +434,12 @@ public sealed class InstrumentForm : Form
         {
             dScale = -0.0075;
         }
-        zoomScale += dScale;
-        Zoom(zoomScale);
-        PreserveSettings();
+        if (isLocked == false)
+        {
+            zoomScale += dScale;
+            Zoom(zoomScale);
+            PreserveSettings();
+        }
     }
     private void lockToolStripMenuItem_CheckedChanged(object sender, EventArgs e)
     {
@@ -778,12 +781,12 @@ public sealed class InstrumentForm : Form
     {
         if (bezelToolStripMenuItem.Checked && bezelToolStripMenuItem.Text == StringDecoder.ak(-1306513691))
         {
-            global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.ak(-1306513783), StringDecoder.ak(-1306513771), false.ToString());
+            global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.ak(-1306513783), StringDecoder.ak(-1306513771), true.ToString());
 
         }
         else if (bezelToolStripMenuItem.Checked && bezelToolStripMenuItem.Text == StringDecoder.ak(-1306513749))
         {
-            global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.ak(-1306513783), StringDecoder.ak(-1306513771), true.ToString());
+            global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.ak(-1306513783), StringDecoder.ak(-1306513771), false.ToString());
 
         }
         else
@@ -818,11 +821,11 @@ public sealed class InstrumentForm : Form
             bezel.Visible = global::Utility.InstrumentSettings.showBezel;
             if (bezel.Visible)
             {
-                bezelToolStripMenuItem.Text = StringDecoder.ak(-1306513691);
+                bezelToolStripMenuItem.Text = StringDecoder.ak(-1306513749);
             }
             else
             {
-                bezelToolStripMenuItem.Text = StringDecoder.ak(-1306513749);
+                bezelToolStripMenuItem.Text = StringDecoder.ak(-1306513691);
             }
             bezelToolStripMenuItem.Checked = false;
         }

@@ -147,9 +147,12 @@ public sealed class MainForm: System.Windows.Forms.Form
         {
             zoomDelta = -0.0075;
         }
-        zoomScale += zoomDelta;
-        ApplyZoom(zoomScale);
-        SavePosition();
+        if (!_fixed)
+        {
+            zoomScale += zoomDelta;
+            ApplyZoom(zoomScale);
+            SavePosition();
+        }
     }
 
     private void SavePosition() 
@@ -240,9 +243,9 @@ public sealed class MainForm: System.Windows.Forms.Form
         {
             _chromeGroup.Visible = Utility.InstrumentSettings.showBezel;
             if(_chromeGroup.Visible)
-                bezelMenuItem.Text = "Show Bezel";
-            else
                 bezelMenuItem.Text = "Hide Bezel";
+            else
+                bezelMenuItem.Text = "Show Bezel";
             bezelMenuItem.Checked = false;
         }
         indicatorWidget.Instrument.Recalculate();
@@ -263,7 +266,7 @@ public sealed class MainForm: System.Windows.Forms.Form
     private void Widget_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e) 
     {
         PerpetuumSoft.Instrumentation.Model.Element elementAtMouse = indicatorWidget.GetElementAt(e.X,e.Y);         
-        if (String.Compare(elementAtMouse.Name, "sliderButtonAcPwr") != 0)
+        if (String.Compare(elementAtMouse?.Name, "sliderButtonAcPwr") != 0)
         {   
             //drag instrument if during left mouse button pressed down
             if (e.Button == System.Windows.Forms.MouseButtons.Left)
@@ -328,11 +331,11 @@ public sealed class MainForm: System.Windows.Forms.Form
     {
         if (bezelMenuItem.Checked && bezelMenuItem.Text == "Show Bezel") 
         {
-            Utility.IniFiles.WriteInstrumentIni("iwPanelStatus", "bezel", false.ToString());
+            Utility.IniFiles.WriteInstrumentIni("iwPanelStatus", "bezel", true.ToString());
         }
         else if (bezelMenuItem.Checked && bezelMenuItem.Text == "Hide Bezel")
         {
-            Utility.IniFiles.WriteInstrumentIni("iwPanelStatus", "bezel", true.ToString());
+            Utility.IniFiles.WriteInstrumentIni("iwPanelStatus", "bezel", false.ToString());
         }
         else
         {
@@ -402,7 +405,7 @@ public sealed class MainForm: System.Windows.Forms.Form
     private void Widget_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
     {
         PerpetuumSoft.Instrumentation.Model.Element elementAtMouse = indicatorWidget.GetElementAt(e.X,e.Y);   
-        if (String.Compare(elementAtMouse.Name,"sliderButtonAcPwr") == 0) 
+        if (String.Compare(elementAtMouse?.Name,"sliderButtonAcPwr") == 0) 
         {
             this.Cursor = System.Windows.Forms.Cursors.Hand;
         }
