@@ -283,6 +283,7 @@ public sealed class TurnIndicatorPA24Tests : IDisposable
             restarted.Show();
             Assert.Equal(new Point(30, 40), restarted.Location);
             Assert.True(Drive.Field<ToolStripMenuItem>(restarted, "lockToolStripMenuItem").Checked);
+            Assert.False(Drive.Field<ToolStripMenuItem>(restarted, "autoResizeToolStripMenuItem").Enabled);
             Drive.Mouse(Drive.Field<Widget>(restarted, "wdgInst"), "Wheel", 10, 10, 1200);
             Assert.Equal(new Size(260, 260), restarted.Size);
         }

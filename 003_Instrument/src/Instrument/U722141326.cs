@@ -276,6 +276,7 @@ public sealed class InstrumentForm : Form
                 zoomLock = false;
             }
             lockToolStripMenuItem.Checked = zoomLock;
+            autoResizeToolStripMenuItem.Enabled = !zoomLock;
 
             if (IniFiles.ReadInstrumentIni("Window Location", "Zoom Scale") != null)
             {
