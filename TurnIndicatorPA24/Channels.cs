@@ -6,26 +6,26 @@ using Utility;
 // Sends the autopilot mode commands to the simulator interface, each as one UDP datagram.
 internal static class ControlChannel
 {
-    public static IPAddress ff = IPAddress.Parse(InstrumentSettings.interfaceIPAddress);
-    public static int fe = InstrumentSettings.interfacePortNumber;
-    public static IPEndPoint fg = new IPEndPoint(ff, fe);
+    public static IPAddress address = IPAddress.Parse(InstrumentSettings.interfaceIPAddress);
+    public static int port = InstrumentSettings.interfacePortNumber;
+    public static IPEndPoint endPoint = new IPEndPoint(address, port);
 
-    public static void fh(string text)
+    public static void Send(string text)
     {
-        CommandChannel.Send(text, fg);
+        CommandChannel.Send(text, endPoint);
     }
 }
 
 // Sends the turn knob commands to the simulator interface, each as one UDP datagram.
 internal static class CommandChannel
 {
-    public static IPAddress af = IPAddress.Parse(InstrumentSettings.interfaceIPAddress);
-    public static int ae = InstrumentSettings.interfacePortNumber + 2;
-    public static IPEndPoint ag = new IPEndPoint(af, ae);
+    public static IPAddress address = IPAddress.Parse(InstrumentSettings.interfaceIPAddress);
+    public static int port = InstrumentSettings.interfacePortNumber + 2;
+    public static IPEndPoint endPoint = new IPEndPoint(address, port);
 
-    public static void ah(string text)
+    public static void Send(string text)
     {
-        Send(text, ag);
+        Send(text, endPoint);
     }
 
     internal static void Send(string text, IPEndPoint endPoint)

@@ -126,12 +126,12 @@ public sealed class InstrumentForm : Form
 
             exitToolStripMenuItem.Visible = false;
             mnuSep2.Visible = false;
-            ControlChannel.ff = IPAddress.Parse(InstrumentSettings.interfaceIPAddress.Trim());
-            ControlChannel.fe = InstrumentSettings.interfacePortNumber;
-            ControlChannel.fg = new IPEndPoint(ControlChannel.ff, ControlChannel.fe);
-            CommandChannel.af = IPAddress.Parse(InstrumentSettings.interfaceIPAddress.Trim());
-            CommandChannel.ae = InstrumentSettings.interfacePortNumber + 2;
-            CommandChannel.ag = new IPEndPoint(CommandChannel.af, CommandChannel.ae);
+            ControlChannel.address = IPAddress.Parse(InstrumentSettings.interfaceIPAddress.Trim());
+            ControlChannel.port = InstrumentSettings.interfacePortNumber;
+            ControlChannel.endPoint = new IPEndPoint(ControlChannel.address, ControlChannel.port);
+            CommandChannel.address = IPAddress.Parse(InstrumentSettings.interfaceIPAddress.Trim());
+            CommandChannel.port = InstrumentSettings.interfacePortNumber + 2;
+            CommandChannel.endPoint = new IPEndPoint(CommandChannel.address, CommandChannel.port);
             if (InstrumentSettings.lockInstrument == true)
             {
                 wdgInst.ContextMenu = null;
@@ -683,17 +683,17 @@ public sealed class InstrumentForm : Form
         {
             if (string.Compare(command, StringLookup.ar(1019735349)) == 0)
             {
-                CommandChannel.ah(StringLookup.ar(1019735358));
+                CommandChannel.Send(StringLookup.ar(1019735358));
                 this.turnUpActive = true;
             }
             else if (string.Compare(command, "PAASturnNull") == 0)
             {
-                CommandChannel.ah(StringLookup.ar(1019735373));
+                CommandChannel.Send(StringLookup.ar(1019735373));
                 this.turnDownActive = true;
             }
             else if (string.Compare(command, "PAASturnZero") == 0)
             {
-                CommandChannel.ah(StringLookup.ar(1019735376));
+                CommandChannel.Send(StringLookup.ar(1019735376));
                 this.turnDownActive = true;
             }
         }
@@ -703,16 +703,16 @@ public sealed class InstrumentForm : Form
             {
                 if (turnState == 1 || turnState == 4)
                 {
-                    ControlChannel.fh(StringLookup.ar(1019735396));
+                    ControlChannel.Send(StringLookup.ar(1019735396));
                 }
                 else if (turnState == 2)
                 {
-                    ControlChannel.fh(StringLookup.ar(1019735400));
+                    ControlChannel.Send(StringLookup.ar(1019735400));
                 }
                 else if (turnState == 3)
                 {
-                    ControlChannel.fh(StringLookup.ar(1019735420));
-                    ControlChannel.fh(StringLookup.ar(1019735424));
+                    ControlChannel.Send(StringLookup.ar(1019735420));
+                    ControlChannel.Send(StringLookup.ar(1019735424));
                 }
             }
         }
@@ -724,12 +724,12 @@ public sealed class InstrumentForm : Form
         {
             if (this.turnUpActive)
             {
-                CommandChannel.ah(StringLookup.ar(1019735445));
+                CommandChannel.Send(StringLookup.ar(1019735445));
                 this.turnUpActive = false;
             }
             else if (this.turnDownActive)
             {
-                CommandChannel.ah(StringLookup.ar(1019735448));
+                CommandChannel.Send(StringLookup.ar(1019735448));
                 this.turnDownActive = false;
             }
         }
