@@ -140,7 +140,7 @@ public sealed class InstrumentForm : Form
         {
             global::Utility.StartUp.parseCommandLine(commandLineArgs);
             steppingCount = global::Utility.InstrumentSettings.defaultStepping;
-            global::Utility.ApplicationSettings.iniPathInstrument = global::Utility.ApplicationSettings.dataFilePath + StringDecoder.ak(-1306514659) + global::Utility.InstrumentSettings.panelName + StringDecoder.ak(-1306514669) + global::Utility.InstrumentSettings.instrumentNumber + StringDecoder.ak(-1306514655);
+            global::Utility.ApplicationSettings.iniPathInstrument = global::Utility.ApplicationSettings.dataFilePath + StringDecoder.Get(-1306514659) + global::Utility.InstrumentSettings.panelName + StringDecoder.Get(-1306514669) + global::Utility.InstrumentSettings.instrumentNumber + StringDecoder.Get(-1306514655);
             exittoolStripMenuItem.Visible = false;
             toolStripSeparator2.Visible = false;
             if (global::Utility.InstrumentSettings.lockInstrument)
@@ -150,7 +150,7 @@ public sealed class InstrumentForm : Form
         }
         else
         {
-            global::Utility.ApplicationSettings.iniPathInstrument = global::Utility.ApplicationSettings.dataFilePath + StringDecoder.ak(-1306514636);
+            global::Utility.ApplicationSettings.iniPathInstrument = global::Utility.ApplicationSettings.dataFilePath + StringDecoder.Get(-1306514636);
 
         }
 
@@ -198,23 +198,23 @@ public sealed class InstrumentForm : Form
         int ScreenX = Current.Bounds.X;
         int ScreenY = Current.Bounds.Y;
 
-        global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.ak(-1306514490), StringDecoder.ak(-1306514475), Screen_ID.ToString());
+        global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.Get(-1306514490), StringDecoder.Get(-1306514475), Screen_ID.ToString());
         //X -Coordinate
-        global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.ak(-1306514490), StringDecoder.ak(-1306514453), (this.Location.X - ScreenX).ToString());
+        global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.Get(-1306514490), StringDecoder.Get(-1306514453), (this.Location.X - ScreenX).ToString());
         //Y -Coordinate
-        global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.ak(-1306514490), StringDecoder.ak(-1306514461), (this.Location.Y - ScreenY).ToString());
+        global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.Get(-1306514490), StringDecoder.Get(-1306514461), (this.Location.Y - ScreenY).ToString());
 
-        global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.ak(-1306514490), StringDecoder.ak(-1306514437), lockToolStripMenuItem.Checked.ToString());
-        global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.ak(-1306514550), StringDecoder.ak(-1306514531), zoomScale.ToString());
+        global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.Get(-1306514490), StringDecoder.Get(-1306514437), lockToolStripMenuItem.Checked.ToString());
+        global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.Get(-1306514550), StringDecoder.Get(-1306514531), zoomScale.ToString());
     }
     private void PositionForm()
     {
-        if (global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.ak(-1306514490), StringDecoder.ak(-1306514453)) != null)
+        if (global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.Get(-1306514490), StringDecoder.Get(-1306514453)) != null)
         {
             int ScreenNo = 0;
-            if (global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.ak(-1306514490), StringDecoder.ak(-1306514475)) != null)
+            if (global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.Get(-1306514490), StringDecoder.Get(-1306514475)) != null)
             {
-                ScreenNo = Int32.Parse(global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.ak(-1306514490), StringDecoder.ak(-1306514475)));
+                ScreenNo = Int32.Parse(global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.Get(-1306514490), StringDecoder.Get(-1306514475)));
             }
             if (ScreenNo > (Screen.AllScreens.Count() - 1))
             {
@@ -225,21 +225,21 @@ public sealed class InstrumentForm : Form
             int SelScreenX = SelectedScreen.Bounds.X;
             int SelScreenY = SelectedScreen.Bounds.Y;
             //Updated form Positions
-            int nX = Int32.Parse(global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.ak(-1306514490), StringDecoder.ak(-1306514453))) + SelScreenX;
-            int nY = Int32.Parse(global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.ak(-1306514490), StringDecoder.ak(-1306514461))) + SelScreenY;
+            int nX = Int32.Parse(global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.Get(-1306514490), StringDecoder.Get(-1306514453))) + SelScreenX;
+            int nY = Int32.Parse(global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.Get(-1306514490), StringDecoder.Get(-1306514461))) + SelScreenY;
             this.Location = new System.Drawing.Point(nX, nY);
-            if (global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.ak(-1306514490), StringDecoder.ak(-1306514437)) != null)
+            if (global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.Get(-1306514490), StringDecoder.Get(-1306514437)) != null)
             {
-                isLocked = System.Convert.ToBoolean(global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.ak(-1306514490), StringDecoder.ak(-1306514437))) || global::Utility.InstrumentSettings.lockInstrument;
+                isLocked = System.Convert.ToBoolean(global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.Get(-1306514490), StringDecoder.Get(-1306514437))) || global::Utility.InstrumentSettings.lockInstrument;
             }
             else
             {
                 isLocked = false;
             }
             lockToolStripMenuItem.Checked = isLocked;
-            if (global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.ak(-1306514550), StringDecoder.ak(-1306514531)) != null)
+            if (global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.Get(-1306514550), StringDecoder.Get(-1306514531)) != null)
             {
-                zoomScale = double.Parse(global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.ak(-1306514550), StringDecoder.ak(-1306514531)));
+                zoomScale = double.Parse(global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.Get(-1306514550), StringDecoder.Get(-1306514531)));
             }
         }
         Zoom(zoomScale);
@@ -247,62 +247,62 @@ public sealed class InstrumentForm : Form
     void InstrumentForm_Load(object sender, EventArgs e)
     {
         //sliders
-        bezel = widget1.Instrument.GetObject(StringDecoder.ak(-1306514515)) as PerpetuumSoft.Instrumentation.Model.Group;
-        manifoldPress = widget1.Instrument.GetObject(StringDecoder.ak(-1306514498)) as Slider;
-        engineRpm = widget1.Instrument.GetObject(StringDecoder.ak(-1306514512)) as Slider;
-        reading3 = widget1.Instrument.GetObject(StringDecoder.ak(-1306515382)) as Slider;
-        oilPress = widget1.Instrument.GetObject(StringDecoder.ak(-1306515389)) as Slider;
-        instantfueldemand = widget1.Instrument.GetObject(StringDecoder.ak(-1306515370)) as Slider;
-        fuelflowNeedle = widget1.Instrument.GetObject(StringDecoder.ak(-1306515352)) as Slider;
-        fuelAvail = widget1.Instrument.GetObject(StringDecoder.ak(-1306515357)) as Slider;
-        fuelAvailNeedle = widget1.Instrument.GetObject(StringDecoder.ak(-1306515343)) as Slider;
-        fuelUsed = widget1.Instrument.GetObject(StringDecoder.ak(-1306515456)) as Slider;
-        endurance1 = widget1.Instrument.GetObject(StringDecoder.ak(-1306515433)) as Slider;
-        endurance2 = widget1.Instrument.GetObject(StringDecoder.ak(-1306515415)) as Slider;
-        endurance3 = widget1.Instrument.GetObject(StringDecoder.ak(-1306515396)) as Slider;
-        batteryamps = widget1.Instrument.GetObject(StringDecoder.ak(-1306515401)) as Slider;
-        reading2arrow = widget1.Instrument.GetObject(StringDecoder.ak(-1306515254)) as Slider;
-        reading8arrow = widget1.Instrument.GetObject(StringDecoder.ak(-1306515235)) as Slider;
-        reading3arrow = widget1.Instrument.GetObject(StringDecoder.ak(-1306515248)) as Slider;
-        reading9arrow = widget1.Instrument.GetObject(StringDecoder.ak(-1306515221)) as Slider;
-        reading4arrow = widget1.Instrument.GetObject(StringDecoder.ak(-1306515202)) as Slider;
-        reading10arrow = widget1.Instrument.GetObject(StringDecoder.ak(-1306515215)) as Slider;
-        reading5arrow = widget1.Instrument.GetObject(StringDecoder.ak(-1306515324)) as Slider;
-        reading11arrow = widget1.Instrument.GetObject(StringDecoder.ak(-1306515297)) as Slider;
-        reading6arrow = widget1.Instrument.GetObject(StringDecoder.ak(-1306515310)) as Slider;
-        reading12arrow = widget1.Instrument.GetObject(StringDecoder.ak(-1306515291)) as Slider;
-        reading7arrow = widget1.Instrument.GetObject(StringDecoder.ak(-1306515272)) as Slider;
-        reading13arrow = widget1.Instrument.GetObject(StringDecoder.ak(-1306515277)) as Slider;
-        buttonpressdemo = widget1.Instrument.GetObject(StringDecoder.ak(-1306515130)) as Slider;
+        bezel = widget1.Instrument.GetObject(StringDecoder.Get(-1306514515)) as PerpetuumSoft.Instrumentation.Model.Group;
+        manifoldPress = widget1.Instrument.GetObject(StringDecoder.Get(-1306514498)) as Slider;
+        engineRpm = widget1.Instrument.GetObject(StringDecoder.Get(-1306514512)) as Slider;
+        reading3 = widget1.Instrument.GetObject(StringDecoder.Get(-1306515382)) as Slider;
+        oilPress = widget1.Instrument.GetObject(StringDecoder.Get(-1306515389)) as Slider;
+        instantfueldemand = widget1.Instrument.GetObject(StringDecoder.Get(-1306515370)) as Slider;
+        fuelflowNeedle = widget1.Instrument.GetObject(StringDecoder.Get(-1306515352)) as Slider;
+        fuelAvail = widget1.Instrument.GetObject(StringDecoder.Get(-1306515357)) as Slider;
+        fuelAvailNeedle = widget1.Instrument.GetObject(StringDecoder.Get(-1306515343)) as Slider;
+        fuelUsed = widget1.Instrument.GetObject(StringDecoder.Get(-1306515456)) as Slider;
+        endurance1 = widget1.Instrument.GetObject(StringDecoder.Get(-1306515433)) as Slider;
+        endurance2 = widget1.Instrument.GetObject(StringDecoder.Get(-1306515415)) as Slider;
+        endurance3 = widget1.Instrument.GetObject(StringDecoder.Get(-1306515396)) as Slider;
+        batteryamps = widget1.Instrument.GetObject(StringDecoder.Get(-1306515401)) as Slider;
+        reading2arrow = widget1.Instrument.GetObject(StringDecoder.Get(-1306515254)) as Slider;
+        reading8arrow = widget1.Instrument.GetObject(StringDecoder.Get(-1306515235)) as Slider;
+        reading3arrow = widget1.Instrument.GetObject(StringDecoder.Get(-1306515248)) as Slider;
+        reading9arrow = widget1.Instrument.GetObject(StringDecoder.Get(-1306515221)) as Slider;
+        reading4arrow = widget1.Instrument.GetObject(StringDecoder.Get(-1306515202)) as Slider;
+        reading10arrow = widget1.Instrument.GetObject(StringDecoder.Get(-1306515215)) as Slider;
+        reading5arrow = widget1.Instrument.GetObject(StringDecoder.Get(-1306515324)) as Slider;
+        reading11arrow = widget1.Instrument.GetObject(StringDecoder.Get(-1306515297)) as Slider;
+        reading6arrow = widget1.Instrument.GetObject(StringDecoder.Get(-1306515310)) as Slider;
+        reading12arrow = widget1.Instrument.GetObject(StringDecoder.Get(-1306515291)) as Slider;
+        reading7arrow = widget1.Instrument.GetObject(StringDecoder.Get(-1306515272)) as Slider;
+        reading13arrow = widget1.Instrument.GetObject(StringDecoder.Get(-1306515277)) as Slider;
+        buttonpressdemo = widget1.Instrument.GetObject(StringDecoder.Get(-1306515130)) as Slider;
         buttonpressdemo.Value = 0;
 
         //vsibar
-        vsibar = this.widget1.Instrument.GetObject(StringDecoder.ak(-1306515111)) as PerpetuumSoft.Instrumentation.Model.LinearLevel;
-        vsibartext = this.widget1.Instrument.GetObject(StringDecoder.ak(-1306515097)) as PerpetuumSoft.Instrumentation.Model.Label;
+        vsibar = this.widget1.Instrument.GetObject(StringDecoder.Get(-1306515111)) as PerpetuumSoft.Instrumentation.Model.LinearLevel;
+        vsibartext = this.widget1.Instrument.GetObject(StringDecoder.Get(-1306515097)) as PerpetuumSoft.Instrumentation.Model.Label;
         //Aoa
-        aoabar = this.widget1.Instrument.GetObject(StringDecoder.ak(-1306515081)) as PerpetuumSoft.Instrumentation.Model.LinearLevel;
-        aoabartext = this.widget1.Instrument.GetObject(StringDecoder.ak(-1306515171)) as PerpetuumSoft.Instrumentation.Model.Label;
+        aoabar = this.widget1.Instrument.GetObject(StringDecoder.Get(-1306515081)) as PerpetuumSoft.Instrumentation.Model.LinearLevel;
+        aoabartext = this.widget1.Instrument.GetObject(StringDecoder.Get(-1306515171)) as PerpetuumSoft.Instrumentation.Model.Label;
         //Map
-        mapbar = this.widget1.Instrument.GetObject(StringDecoder.ak(-1306515155)) as PerpetuumSoft.Instrumentation.Model.LinearLevel;
-        mapbartext = this.widget1.Instrument.GetObject(StringDecoder.ak(-1306515141)) as PerpetuumSoft.Instrumentation.Model.Label;
+        mapbar = this.widget1.Instrument.GetObject(StringDecoder.Get(-1306515155)) as PerpetuumSoft.Instrumentation.Model.LinearLevel;
+        mapbartext = this.widget1.Instrument.GetObject(StringDecoder.Get(-1306515141)) as PerpetuumSoft.Instrumentation.Model.Label;
         //reading 3
-        reading3bar = this.widget1.Instrument.GetObject(StringDecoder.ak(-1306514997)) as PerpetuumSoft.Instrumentation.Model.LinearLevel;
-        reading3bartext = this.widget1.Instrument.GetObject(StringDecoder.ak(-1306514991)) as PerpetuumSoft.Instrumentation.Model.Label;
+        reading3bar = this.widget1.Instrument.GetObject(StringDecoder.Get(-1306514997)) as PerpetuumSoft.Instrumentation.Model.LinearLevel;
+        reading3bartext = this.widget1.Instrument.GetObject(StringDecoder.Get(-1306514991)) as PerpetuumSoft.Instrumentation.Model.Label;
         //Engine
-        enginebar = this.widget1.Instrument.GetObject(StringDecoder.ak(-1306514975)) as PerpetuumSoft.Instrumentation.Model.LinearLevel;
-        enginebartext = this.widget1.Instrument.GetObject(StringDecoder.ak(-1306515057)) as PerpetuumSoft.Instrumentation.Model.Label;
+        enginebar = this.widget1.Instrument.GetObject(StringDecoder.Get(-1306514975)) as PerpetuumSoft.Instrumentation.Model.LinearLevel;
+        enginebartext = this.widget1.Instrument.GetObject(StringDecoder.Get(-1306515057)) as PerpetuumSoft.Instrumentation.Model.Label;
         //gauge3
-        gauge3bar = this.widget1.Instrument.GetObject(StringDecoder.ak(-1306515041)) as PerpetuumSoft.Instrumentation.Model.LinearLevel;
-        gauge3bartext = this.widget1.Instrument.GetObject(StringDecoder.ak(-1306515035)) as PerpetuumSoft.Instrumentation.Model.Label;
+        gauge3bar = this.widget1.Instrument.GetObject(StringDecoder.Get(-1306515041)) as PerpetuumSoft.Instrumentation.Model.LinearLevel;
+        gauge3bartext = this.widget1.Instrument.GetObject(StringDecoder.Get(-1306515035)) as PerpetuumSoft.Instrumentation.Model.Label;
         //manifold digits
-        manifoldDigits = this.widget1.Instrument.GetObject(StringDecoder.ak(-1306515019)) as PerpetuumSoft.Instrumentation.Model.Specialized.Digits;
-        manifoldDigitsText = this.widget1.Instrument.GetObject(StringDecoder.ak(-1306513851)) as PerpetuumSoft.Instrumentation.Model.Label;
+        manifoldDigits = this.widget1.Instrument.GetObject(StringDecoder.Get(-1306515019)) as PerpetuumSoft.Instrumentation.Model.Specialized.Digits;
+        manifoldDigitsText = this.widget1.Instrument.GetObject(StringDecoder.Get(-1306513851)) as PerpetuumSoft.Instrumentation.Model.Label;
         //rpm digits
-        rpmDigits = this.widget1.Instrument.GetObject(StringDecoder.ak(-1306513836)) as PerpetuumSoft.Instrumentation.Model.Specialized.Digits;
-        rpmDigitsText = this.widget1.Instrument.GetObject(StringDecoder.ak(-1306513820)) as PerpetuumSoft.Instrumentation.Model.Label;
+        rpmDigits = this.widget1.Instrument.GetObject(StringDecoder.Get(-1306513836)) as PerpetuumSoft.Instrumentation.Model.Specialized.Digits;
+        rpmDigitsText = this.widget1.Instrument.GetObject(StringDecoder.Get(-1306513820)) as PerpetuumSoft.Instrumentation.Model.Label;
 
         //panel
-        acfpanel = this.widget1.Instrument.GetObject(StringDecoder.ak(-1306513797)) as PerpetuumSoft.Instrumentation.Model.Group;
+        acfpanel = this.widget1.Instrument.GetObject(StringDecoder.Get(-1306513797)) as PerpetuumSoft.Instrumentation.Model.Group;
 
         ResolveBezelSettings();
         CustomToolTipData();
@@ -343,25 +343,25 @@ public sealed class InstrumentForm : Form
     }
     private void CustomToolTipData()
     {
-        if (global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.ak(-1306514877), StringDecoder.ak(-1306514862)) != null)
+        if (global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.Get(-1306514877), StringDecoder.Get(-1306514862)) != null)
         {
-            engineswitchOn = System.Convert.ToBoolean(global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.ak(-1306514877), StringDecoder.ak(-1306514862)));
+            engineswitchOn = System.Convert.ToBoolean(global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.Get(-1306514877), StringDecoder.Get(-1306514862)));
         }
         else
         {
             engineswitchOn = true;
         }
-        if (global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.ak(-1306514877), StringDecoder.ak(-1306514848)) != null)
+        if (global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.Get(-1306514877), StringDecoder.Get(-1306514848)) != null)
         {
-            mainswitchOn = System.Convert.ToBoolean(global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.ak(-1306514877), StringDecoder.ak(-1306514848)));
+            mainswitchOn = System.Convert.ToBoolean(global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.Get(-1306514877), StringDecoder.Get(-1306514848)));
         }
         else
         {
             mainswitchOn = true;
         }
-        if (global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.ak(-1306514877), StringDecoder.ak(-1306514826)) != null)
+        if (global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.Get(-1306514877), StringDecoder.Get(-1306514826)) != null)
         {
-            isPowerDependent = System.Convert.ToBoolean(global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.ak(-1306514877), StringDecoder.ak(-1306514826)));
+            isPowerDependent = System.Convert.ToBoolean(global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.Get(-1306514877), StringDecoder.Get(-1306514826)));
 
         }
         else
@@ -376,7 +376,7 @@ public sealed class InstrumentForm : Form
     private void InstrumentForm_MouseDown(object sender, MouseEventArgs e)
     {
         PerpetuumSoft.Instrumentation.Model.Element element = widget1.GetElementAt(e.X, e.Y);
-        if (string.Compare(element?.Name, StringDecoder.ak(-1306513920)) != 0 && string.Compare(element?.Name, StringDecoder.ak(-1306513903)) != 0)
+        if (string.Compare(element?.Name, StringDecoder.Get(-1306513920)) != 0 && string.Compare(element?.Name, StringDecoder.Get(-1306513903)) != 0)
         {
             //drag
             if (e.Button == System.Windows.Forms.MouseButtons.Left)
@@ -396,13 +396,13 @@ public sealed class InstrumentForm : Form
         }
         else
         {
-            if (string.Compare(element.Name, StringDecoder.ak(-1306513885)) == 0)
+            if (string.Compare(element.Name, StringDecoder.Get(-1306513885)) == 0)
             {
-                ButtonPressedFunction(StringDecoder.ak(-1306513920));
+                ButtonPressedFunction(StringDecoder.Get(-1306513920));
             }
-            else if (string.Compare(element.Name, StringDecoder.ak(-1306513713)) == 0)
+            else if (string.Compare(element.Name, StringDecoder.Get(-1306513713)) == 0)
             {
-                ButtonPressedFunction(StringDecoder.ak(-1306513903));
+                ButtonPressedFunction(StringDecoder.Get(-1306513903));
             }
         }
     }
@@ -450,7 +450,7 @@ public sealed class InstrumentForm : Form
 
     private void lockToolStripMenuItem_Click(object sender, EventArgs e)
     {
-        global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.ak(-1306514490), StringDecoder.ak(-1306514437), lockToolStripMenuItem.Checked.ToString());
+        global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.Get(-1306514490), StringDecoder.Get(-1306514437), lockToolStripMenuItem.Checked.ToString());
         isLocked = lockToolStripMenuItem.Checked;
     }
 
@@ -480,7 +480,7 @@ public sealed class InstrumentForm : Form
         double dData;
         double dOldValue;
         bool isOn;
-        String[] components = new String[] { StringDecoder.ak(-1306513920), StringDecoder.ak(-1306513903) };
+        String[] components = new String[] { StringDecoder.Get(-1306513920), StringDecoder.Get(-1306513903) };
 
         MemoryMap.FuelData.read();
         MemoryMap.EngineData.read();
@@ -590,7 +590,7 @@ public sealed class InstrumentForm : Form
             double hourhand = Math.Floor(enduranceTime);
             double minutehand = enduranceTime - hourhand;
             minutehand *= 60;
-            strAfterBoot = hourhand.ToString(StringDecoder.ak(-1306513708)) + StringDecoder.ak(-1306513683) + minutehand.ToString(StringDecoder.ak(-1306513708));
+            strAfterBoot = hourhand.ToString(StringDecoder.Get(-1306513708)) + StringDecoder.Get(-1306513683) + minutehand.ToString(StringDecoder.Get(-1306513708));
             this.endurance1.Value = Convert.ToDouble(strAfterBoot);
             this.endurance2.Value = Convert.ToDouble(strAfterBoot);
             this.endurance3.Value = Convert.ToDouble(strAfterBoot);
@@ -779,19 +779,19 @@ public sealed class InstrumentForm : Form
     //RightClick Menu
     private void bezelToolStripMenuItem_CheckStateChanged()
     {
-        if (bezelToolStripMenuItem.Checked && bezelToolStripMenuItem.Text == StringDecoder.ak(-1306513691))
+        if (bezelToolStripMenuItem.Checked && bezelToolStripMenuItem.Text == StringDecoder.Get(-1306513691))
         {
-            global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.ak(-1306513783), StringDecoder.ak(-1306513771), true.ToString());
+            global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.Get(-1306513783), StringDecoder.Get(-1306513771), true.ToString());
 
         }
-        else if (bezelToolStripMenuItem.Checked && bezelToolStripMenuItem.Text == StringDecoder.ak(-1306513749))
+        else if (bezelToolStripMenuItem.Checked && bezelToolStripMenuItem.Text == StringDecoder.Get(-1306513749))
         {
-            global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.ak(-1306513783), StringDecoder.ak(-1306513771), false.ToString());
+            global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.Get(-1306513783), StringDecoder.Get(-1306513771), false.ToString());
 
         }
         else
         {
-            global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.ak(-1306513783), null, null);
+            global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.Get(-1306513783), null, null);
         }
         ResolveBezelSettings();
 
@@ -802,16 +802,16 @@ public sealed class InstrumentForm : Form
     private void ResolveBezelSettings()
     {
 
-        if (global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.ak(-1306513783), StringDecoder.ak(-1306513771)) != null)
+        if (global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.Get(-1306513783), StringDecoder.Get(-1306513771)) != null)
         {
-            bezel.Visible = System.Convert.ToBoolean(global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.ak(-1306513783), StringDecoder.ak(-1306513771)));
+            bezel.Visible = System.Convert.ToBoolean(global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.Get(-1306513783), StringDecoder.Get(-1306513771)));
             if (bezel.Visible == false)
             {
-                bezelToolStripMenuItem.Text = StringDecoder.ak(-1306513691);
+                bezelToolStripMenuItem.Text = StringDecoder.Get(-1306513691);
             }
             else
             {
-                bezelToolStripMenuItem.Text = StringDecoder.ak(-1306513749);
+                bezelToolStripMenuItem.Text = StringDecoder.Get(-1306513749);
             }
             bezelToolStripMenuItem.Checked = true;
 
@@ -821,11 +821,11 @@ public sealed class InstrumentForm : Form
             bezel.Visible = global::Utility.InstrumentSettings.showBezel;
             if (bezel.Visible)
             {
-                bezelToolStripMenuItem.Text = StringDecoder.ak(-1306513749);
+                bezelToolStripMenuItem.Text = StringDecoder.Get(-1306513749);
             }
             else
             {
-                bezelToolStripMenuItem.Text = StringDecoder.ak(-1306513691);
+                bezelToolStripMenuItem.Text = StringDecoder.Get(-1306513691);
             }
             bezelToolStripMenuItem.Checked = false;
         }
@@ -1087,11 +1087,11 @@ public sealed class InstrumentForm : Form
         this.widget1.ContextMenuStrip = this.contextMenuStrip1;
         this.widget1.Cursor = Cursors.Default;
         this.widget1.HideFocusRectangle = true;
-        this.widget1.InstrumentationStream = resources.GetString(StringDecoder.ak(-1306513585));
+        this.widget1.InstrumentationStream = resources.GetString(StringDecoder.Get(-1306513585));
         this.widget1.Location = new System.Drawing.Point(0, 0);
         this.widget1.Maximum = 0.0;
         this.widget1.Minimum = 0.0;
-        this.widget1.Name = StringDecoder.ak(-1306513559);
+        this.widget1.Name = StringDecoder.Get(-1306513559);
         this.widget1.Size = new System.Drawing.Size(440, 600);
         this.widget1.TabIndex = 2;
         this.widget1.KeyDown += new KeyEventHandler(this.widget1_KeyDown);
@@ -1100,7 +1100,7 @@ public sealed class InstrumentForm : Form
         // 
         // contextMenuStrip1
         // 
-        this.contextMenuStrip1.Font = new System.Drawing.Font(StringDecoder.ak(-1306513539), 9F);
+        this.contextMenuStrip1.Font = new System.Drawing.Font(StringDecoder.Get(-1306513539), 9F);
         this.contextMenuStrip1.Items.AddRange(new ToolStripItem[] {
             this.userSettingsToolStripMenuItem,
             this.lockToolStripMenuItem,
@@ -1109,64 +1109,64 @@ public sealed class InstrumentForm : Form
             this.refreshToolStripMenuItem,
             this.toolStripSeparator2,
             this.exittoolStripMenuItem});
-        this.contextMenuStrip1.Name = StringDecoder.ak(-1306513652);
+        this.contextMenuStrip1.Name = StringDecoder.Get(-1306513652);
         this.contextMenuStrip1.Size = new System.Drawing.Size(186, 126);
         // 
         // userSettingsToolStripMenuItem
         // 
-        this.userSettingsToolStripMenuItem.Image = (System.Drawing.Image)resources.GetObject(StringDecoder.ak(-1306513644));
-        this.userSettingsToolStripMenuItem.Name = StringDecoder.ak(-1306513607);
+        this.userSettingsToolStripMenuItem.Image = (System.Drawing.Image)resources.GetObject(StringDecoder.Get(-1306513644));
+        this.userSettingsToolStripMenuItem.Name = StringDecoder.Get(-1306513607);
         this.userSettingsToolStripMenuItem.Size = new System.Drawing.Size(185, 22);
-        this.userSettingsToolStripMenuItem.Text = StringDecoder.ak(-1306514565);
-        this.userSettingsToolStripMenuItem.ToolTipText = StringDecoder.ak(-1306513472);
+        this.userSettingsToolStripMenuItem.Text = StringDecoder.Get(-1306514565);
+        this.userSettingsToolStripMenuItem.ToolTipText = StringDecoder.Get(-1306513472);
         this.userSettingsToolStripMenuItem.Click += new EventHandler(this.userSettingsToolStripMenuItem_Click);
         // 
         // lockToolStripMenuItem
         // 
         this.lockToolStripMenuItem.CheckOnClick = true;
-        this.lockToolStripMenuItem.Image = (System.Drawing.Image)resources.GetObject(StringDecoder.ak(-1306513439));
+        this.lockToolStripMenuItem.Image = (System.Drawing.Image)resources.GetObject(StringDecoder.Get(-1306513439));
         this.lockToolStripMenuItem.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-        this.lockToolStripMenuItem.Name = StringDecoder.ak(-1306513534);
+        this.lockToolStripMenuItem.Name = StringDecoder.Get(-1306513534);
         this.lockToolStripMenuItem.Size = new System.Drawing.Size(185, 22);
-        this.lockToolStripMenuItem.Text = StringDecoder.ak(-1306513499);
-        this.lockToolStripMenuItem.ToolTipText = StringDecoder.ak(-1306514359);
+        this.lockToolStripMenuItem.Text = StringDecoder.Get(-1306513499);
+        this.lockToolStripMenuItem.ToolTipText = StringDecoder.Get(-1306514359);
         this.lockToolStripMenuItem.CheckedChanged += new EventHandler(this.lockToolStripMenuItem_CheckedChanged);
         this.lockToolStripMenuItem.Click += new EventHandler(this.lockToolStripMenuItem_Click);
         // 
         // bezelToolStripMenuItem
         // 
         this.bezelToolStripMenuItem.CheckOnClick = true;
-        this.bezelToolStripMenuItem.Image = (System.Drawing.Image)resources.GetObject(StringDecoder.ak(-1306514333));
-        this.bezelToolStripMenuItem.Name = StringDecoder.ak(-1306514406);
+        this.bezelToolStripMenuItem.Image = (System.Drawing.Image)resources.GetObject(StringDecoder.Get(-1306514333));
+        this.bezelToolStripMenuItem.Name = StringDecoder.Get(-1306514406);
         this.bezelToolStripMenuItem.Size = new System.Drawing.Size(185, 22);
-        this.bezelToolStripMenuItem.Text = StringDecoder.ak(-1306513691);
+        this.bezelToolStripMenuItem.Text = StringDecoder.Get(-1306513691);
         this.bezelToolStripMenuItem.Click += new EventHandler(this.bezelToolStripMenuItem_Click);
         // 
         // toolStripSeparator1
         // 
-        this.toolStripSeparator1.Name = StringDecoder.ak(-1306514373);
+        this.toolStripSeparator1.Name = StringDecoder.Get(-1306514373);
         this.toolStripSeparator1.Size = new System.Drawing.Size(182, 6);
         // 
         // refreshToolStripMenuItem
         // 
-        this.refreshToolStripMenuItem.Image = (System.Drawing.Image)resources.GetObject(StringDecoder.ak(-1306514211));
-        this.refreshToolStripMenuItem.Name = StringDecoder.ak(-1306514201);
+        this.refreshToolStripMenuItem.Image = (System.Drawing.Image)resources.GetObject(StringDecoder.Get(-1306514211));
+        this.refreshToolStripMenuItem.Name = StringDecoder.Get(-1306514201);
         this.refreshToolStripMenuItem.Size = new System.Drawing.Size(185, 22);
-        this.refreshToolStripMenuItem.Text = StringDecoder.ak(-1306514189);
+        this.refreshToolStripMenuItem.Text = StringDecoder.Get(-1306514189);
         this.refreshToolStripMenuItem.Click += new EventHandler(this.refreshToolStripMenuItem_Click);
         // 
         // toolStripSeparator2
         // 
-        this.toolStripSeparator2.Name = StringDecoder.ak(-1306514276);
+        this.toolStripSeparator2.Name = StringDecoder.Get(-1306514276);
         this.toolStripSeparator2.Size = new System.Drawing.Size(182, 6);
         // 
         // exittoolStripMenuItem
         // 
-        this.exittoolStripMenuItem.Image = (System.Drawing.Image)resources.GetObject(StringDecoder.ak(-1306514271));
-        this.exittoolStripMenuItem.Name = StringDecoder.ak(-1306514098);
+        this.exittoolStripMenuItem.Image = (System.Drawing.Image)resources.GetObject(StringDecoder.Get(-1306514271));
+        this.exittoolStripMenuItem.Name = StringDecoder.Get(-1306514098);
         this.exittoolStripMenuItem.Size = new System.Drawing.Size(185, 22);
-        this.exittoolStripMenuItem.Text = StringDecoder.ak(-1306514083);
-        this.exittoolStripMenuItem.ToolTipText = StringDecoder.ak(-1306514096);
+        this.exittoolStripMenuItem.Text = StringDecoder.Get(-1306514083);
+        this.exittoolStripMenuItem.ToolTipText = StringDecoder.Get(-1306514096);
         this.exittoolStripMenuItem.Click += new EventHandler(this.exittoolStripMenuItem_Click);
         // 
         // timer1
@@ -1193,12 +1193,12 @@ public sealed class InstrumentForm : Form
         this.ControlBox = false;
         this.Controls.Add(this.widget1);
         this.DoubleBuffered = true;
-        this.Font = new System.Drawing.Font(StringDecoder.ak(-1306514050), 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+        this.Font = new System.Drawing.Font(StringDecoder.Get(-1306514050), 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
         this.ForeColor = System.Drawing.SystemColors.ControlText;
         this.FormBorderStyle = FormBorderStyle.None;
         this.MaximizeBox = false;
         this.MinimizeBox = false;
-        this.Name = StringDecoder.ak(-1306514175);
+        this.Name = StringDecoder.Get(-1306514175);
         this.ShowIcon = false;
         this.ShowInTaskbar = false;
         this.StartPosition = FormStartPosition.Manual;

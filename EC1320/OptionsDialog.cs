@@ -20,15 +20,15 @@ internal sealed class OptionsDialog : Form
 
     private static bool ReadSetting(int key, bool defaultValue)
     {
-        string value = global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.ak(-1306514877), StringDecoder.ak(key));
+        string value = global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.Get(-1306514877), StringDecoder.Get(key));
         return value == null ? defaultValue : Convert.ToBoolean(value);
     }
 
     private void okButton_Click(object sender, EventArgs e)
     {
-        global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.ak(-1306514877), StringDecoder.ak(-1306514862), engineSwitchCheckBox.Checked.ToString());
-        global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.ak(-1306514877), StringDecoder.ak(-1306514848), mainSwitchCheckBox.Checked.ToString());
-        global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.ak(-1306514877), StringDecoder.ak(-1306514826), powerDependentCheckBox.Checked.ToString());
+        global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.Get(-1306514877), StringDecoder.Get(-1306514862), engineSwitchCheckBox.Checked.ToString());
+        global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.Get(-1306514877), StringDecoder.Get(-1306514848), mainSwitchCheckBox.Checked.ToString());
+        global::Utility.IniFiles.WriteInstrumentIni(StringDecoder.Get(-1306514877), StringDecoder.Get(-1306514826), powerDependentCheckBox.Checked.ToString());
     }
 
     private void InitializeComponent()

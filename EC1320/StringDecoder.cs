@@ -105,7 +105,7 @@ internal static class StringDecoder
         { -1306514096, "Close Button." },
     };
 
-    public static string ak(int key)
+    public static string Get(int key)
     {
         return strings[key];
     }

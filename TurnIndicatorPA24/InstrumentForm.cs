@@ -291,9 +291,9 @@ public sealed class InstrumentForm : Form
     private void Instrument_Load(object sender, EventArgs e)
     {
         // Select all of the appropriate instrument Elements
-        turnPointer = wdgInst.Instrument.GetObject(StringLookup.ar(1019735980)) as Slider;
-        slip = wdgInst.Instrument.GetObject(StringLookup.ar(1019735999)) as Slider;
-        sldPowerFlag = wdgInst.Instrument.GetObject(StringLookup.ar(1019736009)) as Slider;
+        turnPointer = wdgInst.Instrument.GetObject(StringLookup.Get(1019735980)) as Slider;
+        slip = wdgInst.Instrument.GetObject(StringLookup.Get(1019735999)) as Slider;
+        sldPowerFlag = wdgInst.Instrument.GetObject(StringLookup.Get(1019736009)) as Slider;
         sldInstPower = wdgInst.Instrument.GetObject("sldInstPower") as Slider;
         sldApprox = wdgInst.Instrument.GetObject("sldApprox") as Slider;
         sldPitchTrim = wdgInst.Instrument.GetObject("sldPitchTrim") as Slider;
@@ -303,7 +303,7 @@ public sealed class InstrumentForm : Form
         sldTurnUp = wdgInst.Instrument.GetObject("sldTurnUp") as Slider;
         sldNav = wdgInst.Instrument.GetObject("sldNav") as Slider;
         pointers = wdgInst.Instrument.GetObject("pointers") as Joint;
-        sldTurnKnob = wdgInst.Instrument.GetObject(StringLookup.ar(1019735140)) as Slider;
+        sldTurnKnob = wdgInst.Instrument.GetObject(StringLookup.Get(1019735140)) as Slider;
         sldTurnKnob.ValueChanged += sldTurnKnob_ValueChanged;
         grpBezel = wdgInst.Instrument.GetObject("grpBezel") as Group;
         grpBrightIllum = wdgInst.Instrument.GetObject("grpBrightIllum") as Group;
@@ -584,16 +584,16 @@ public sealed class InstrumentForm : Form
 
     private void LoadBezelSetting()
     {
-        if (IniFiles.ReadInstrumentIni(StringLookup.ar(1019735222), StringLookup.ar(1019735234)) != null)
+        if (IniFiles.ReadInstrumentIni(StringLookup.Get(1019735222), StringLookup.Get(1019735234)) != null)
         {
-            grpBezel.Visible = Convert.ToBoolean(IniFiles.ReadInstrumentIni(StringLookup.ar(1019735222), StringLookup.ar(1019735234)));
+            grpBezel.Visible = Convert.ToBoolean(IniFiles.ReadInstrumentIni(StringLookup.Get(1019735222), StringLookup.Get(1019735234)));
             if (!grpBezel.Visible)
             {
                 bezelToolStripMenuItem.Text = "Show Bezel";
             }
             else
             {
-                bezelToolStripMenuItem.Text = StringLookup.ar(1019735284);
+                bezelToolStripMenuItem.Text = StringLookup.Get(1019735284);
             }
             bezelToolStripMenuItem.Checked = true;
         }
@@ -602,7 +602,7 @@ public sealed class InstrumentForm : Form
             grpBezel.Visible = InstrumentSettings.showBezel;
             if (grpBezel.Visible)
             {
-                bezelToolStripMenuItem.Text = StringLookup.ar(1019735284);
+                bezelToolStripMenuItem.Text = StringLookup.Get(1019735284);
             }
             else
             {
@@ -673,7 +673,7 @@ public sealed class InstrumentForm : Form
         }
         else if (element.Name == "hitregion")
         {
-            GeneralUse(StringLookup.ar(1019735349));
+            GeneralUse(StringLookup.Get(1019735349));
         }
     }
 
@@ -681,38 +681,38 @@ public sealed class InstrumentForm : Form
     {
         if (standardLighting == true)
         {
-            if (string.Compare(command, StringLookup.ar(1019735349)) == 0)
+            if (string.Compare(command, StringLookup.Get(1019735349)) == 0)
             {
-                CommandChannel.Send(StringLookup.ar(1019735358));
+                CommandChannel.Send(StringLookup.Get(1019735358));
                 this.turnUpActive = true;
             }
             else if (string.Compare(command, "PAASturnNull") == 0)
             {
-                CommandChannel.Send(StringLookup.ar(1019735373));
+                CommandChannel.Send(StringLookup.Get(1019735373));
                 this.turnDownActive = true;
             }
             else if (string.Compare(command, "PAASturnZero") == 0)
             {
-                CommandChannel.Send(StringLookup.ar(1019735376));
+                CommandChannel.Send(StringLookup.Get(1019735376));
                 this.turnDownActive = true;
             }
         }
         else if (sldInstPower.Value > 0)
         {
-            if (string.Compare(command, StringLookup.ar(1019735349)) == 0)
+            if (string.Compare(command, StringLookup.Get(1019735349)) == 0)
             {
                 if (turnState == 1 || turnState == 4)
                 {
-                    ControlChannel.Send(StringLookup.ar(1019735396));
+                    ControlChannel.Send(StringLookup.Get(1019735396));
                 }
                 else if (turnState == 2)
                 {
-                    ControlChannel.Send(StringLookup.ar(1019735400));
+                    ControlChannel.Send(StringLookup.Get(1019735400));
                 }
                 else if (turnState == 3)
                 {
-                    ControlChannel.Send(StringLookup.ar(1019735420));
-                    ControlChannel.Send(StringLookup.ar(1019735424));
+                    ControlChannel.Send(StringLookup.Get(1019735420));
+                    ControlChannel.Send(StringLookup.Get(1019735424));
                 }
             }
         }
@@ -724,12 +724,12 @@ public sealed class InstrumentForm : Form
         {
             if (this.turnUpActive)
             {
-                CommandChannel.Send(StringLookup.ar(1019735445));
+                CommandChannel.Send(StringLookup.Get(1019735445));
                 this.turnUpActive = false;
             }
             else if (this.turnDownActive)
             {
-                CommandChannel.Send(StringLookup.ar(1019735448));
+                CommandChannel.Send(StringLookup.Get(1019735448));
                 this.turnDownActive = false;
             }
         }
@@ -768,15 +768,15 @@ public sealed class InstrumentForm : Form
     {
         if (bezelToolStripMenuItem.Checked && bezelToolStripMenuItem.Text == "Show Bezel")
         {
-            IniFiles.WriteInstrumentIni(StringLookup.ar(1019735222), StringLookup.ar(1019735234), true.ToString());
+            IniFiles.WriteInstrumentIni(StringLookup.Get(1019735222), StringLookup.Get(1019735234), true.ToString());
         }
-        else if (bezelToolStripMenuItem.Checked && bezelToolStripMenuItem.Text == StringLookup.ar(1019735284))
+        else if (bezelToolStripMenuItem.Checked && bezelToolStripMenuItem.Text == StringLookup.Get(1019735284))
         {
-            IniFiles.WriteInstrumentIni(StringLookup.ar(1019735222), StringLookup.ar(1019735234), false.ToString());
+            IniFiles.WriteInstrumentIni(StringLookup.Get(1019735222), StringLookup.Get(1019735234), false.ToString());
         }
         else
         {
-            IniFiles.WriteInstrumentIni(StringLookup.ar(1019735222), null, null);
+            IniFiles.WriteInstrumentIni(StringLookup.Get(1019735222), null, null);
         }
         LoadBezelSetting();
     }

@@ -29,7 +29,7 @@ internal static class StringLookup
         { 1019735424, "PA24_AP_APPROACH" },
     };
 
-    public static string ar(int key)
+    public static string Get(int key)
     {
         return strings[key];
     }
