@@ -75,7 +75,7 @@ public sealed class MainForm: System.Windows.Forms.Form
     private System.Windows.Forms.Timer readTimer;
 
     [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint="SendMessage")]
-    public static extern int SendMessage(IntPtr p0, int p1, int p2, int p3);
+    public static extern int SendMessage(IntPtr hWnd, int msg, int wParam, int lParam);
         
     [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint="ReleaseCapture")]
     [return: MarshalAs(UnmanagedType.Bool)]
@@ -205,13 +205,13 @@ public sealed class MainForm: System.Windows.Forms.Form
 
     private void MainForm_Load(object sender, System.EventArgs e) 
     {
-        _celsiusLabel = ((PerpetuumSoft.Instrumentation.Model.Element)indicatorWidget.Instrument).GetObject("textboxCelciusValue") as PerpetuumSoft.Instrumentation.Model.Label;
-        _fahrenheitLabel = ((PerpetuumSoft.Instrumentation.Model.Element)indicatorWidget.Instrument).GetObject("textboxFahrenheitValue") as PerpetuumSoft.Instrumentation.Model.Label;
-        _acPowerSlider = ((PerpetuumSoft.Instrumentation.Model.Element)indicatorWidget.Instrument).GetObject("sliderButtonAcPwr") as PerpetuumSoft.Instrumentation.Model.Slider;
-        _chromeGroup = ((PerpetuumSoft.Instrumentation.Model.Element)indicatorWidget.Instrument).GetObject("panelChrome") as PerpetuumSoft.Instrumentation.Model.Group;
-        _powerOffGroup = ((PerpetuumSoft.Instrumentation.Model.Element)indicatorWidget.Instrument).GetObject("panelNightOff") as PerpetuumSoft.Instrumentation.Model.Group;
-        _nightGroup = ((PerpetuumSoft.Instrumentation.Model.Element)indicatorWidget.Instrument).GetObject("panelDark") as PerpetuumSoft.Instrumentation.Model.Group;
-        _nightWhiteGroup = ((PerpetuumSoft.Instrumentation.Model.Element)indicatorWidget.Instrument).GetObject("panelNightWhite") as PerpetuumSoft.Instrumentation.Model.Group;
+        _celsiusLabel = indicatorWidget.Instrument.GetObject("textboxCelciusValue") as PerpetuumSoft.Instrumentation.Model.Label;
+        _fahrenheitLabel = indicatorWidget.Instrument.GetObject("textboxFahrenheitValue") as PerpetuumSoft.Instrumentation.Model.Label;
+        _acPowerSlider = indicatorWidget.Instrument.GetObject("sliderButtonAcPwr") as PerpetuumSoft.Instrumentation.Model.Slider;
+        _chromeGroup = indicatorWidget.Instrument.GetObject("panelChrome") as PerpetuumSoft.Instrumentation.Model.Group;
+        _powerOffGroup = indicatorWidget.Instrument.GetObject("panelNightOff") as PerpetuumSoft.Instrumentation.Model.Group;
+        _nightGroup = indicatorWidget.Instrument.GetObject("panelDark") as PerpetuumSoft.Instrumentation.Model.Group;
+        _nightWhiteGroup = indicatorWidget.Instrument.GetObject("panelNightWhite") as PerpetuumSoft.Instrumentation.Model.Group;
         _nightGroup.Visible = false;
         _nightWhiteGroup.Visible = false;
         ApplyBezel();
@@ -311,9 +311,7 @@ public sealed class MainForm: System.Windows.Forms.Form
     
     private string FormatValue(double val) 
     {
-        string retStr = "";
-        retStr = val.ToString();
-        return retStr;
+        return val.ToString();
     }
 
     private void Widget_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e) 
@@ -449,7 +447,7 @@ public sealed class MainForm: System.Windows.Forms.Form
         this.indicatorWidget.Location = new System.Drawing.Point(0, 0);
         this.indicatorWidget.Maximum = 0;
         this.indicatorWidget.Minimum = 0;
-        this.indicatorWidget.Name = "_scenario612";
+        this.indicatorWidget.Name = "indicatorWidget";
         this.indicatorWidget.Size = new System.Drawing.Size(120, 60);
         this.indicatorWidget.SliderName = "sliderButtonAcPwr";
         this.indicatorWidget.TabIndex = 1;
@@ -468,15 +466,15 @@ public sealed class MainForm: System.Windows.Forms.Form
             this.resetZoomMenuItem,
             this.separator2,
             this.exitMenuItem});
-        this.contextMenu.Name = "_scenario614";
+        this.contextMenu.Name = "contextMenu";
         this.contextMenu.Size = new System.Drawing.Size(186, 104);
         // 
         // alwaysOnTopMenuItem
         // 
         this.alwaysOnTopMenuItem.CheckOnClick = true;
-        this.alwaysOnTopMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("_scenario616.Image")));
+        this.alwaysOnTopMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("alwaysOnTopMenuItem.Image")));
         this.alwaysOnTopMenuItem.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-        this.alwaysOnTopMenuItem.Name = "_scenario616";
+        this.alwaysOnTopMenuItem.Name = "alwaysOnTopMenuItem";
         this.alwaysOnTopMenuItem.Size = new System.Drawing.Size(185, 22);
         this.alwaysOnTopMenuItem.Text = "Always On Top";
         this.alwaysOnTopMenuItem.ToolTipText = "Keep window above all others.";
@@ -486,34 +484,34 @@ public sealed class MainForm: System.Windows.Forms.Form
         // bezelMenuItem
         // 
         this.bezelMenuItem.CheckOnClick = true;
-        this.bezelMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("_scenario617.Image")));
-        this.bezelMenuItem.Name = "_scenario617";
+        this.bezelMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("bezelMenuItem.Image")));
+        this.bezelMenuItem.Name = "bezelMenuItem";
         this.bezelMenuItem.Size = new System.Drawing.Size(185, 22);
         this.bezelMenuItem.Text = "Show Bezel";
         this.bezelMenuItem.Click += new System.EventHandler(this.BezelMenuItem_Click);
         // 
         // separator1
         // 
-        this.separator1.Name = "_scenario618";
+        this.separator1.Name = "separator1";
         this.separator1.Size = new System.Drawing.Size(182, 6);
         // 
         // resetZoomMenuItem
         // 
         this.resetZoomMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("toolStripMenuItem1.Image")));
-        this.resetZoomMenuItem.Name = "_scenario620";
+        this.resetZoomMenuItem.Name = "resetZoomMenuItem";
         this.resetZoomMenuItem.Size = new System.Drawing.Size(185, 22);
         this.resetZoomMenuItem.Text = "Reset Zoom";
         this.resetZoomMenuItem.Click += new System.EventHandler(this.ResetZoomMenuItem_Click);
         // 
         // separator2
         // 
-        this.separator2.Name = "_scenario621";
+        this.separator2.Name = "separator2";
         this.separator2.Size = new System.Drawing.Size(182, 6);
         // 
         // exitMenuItem
         // 
-        this.exitMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("_scenario622.Image")));
-        this.exitMenuItem.Name = "_scenario622";
+        this.exitMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("exitMenuItem.Image")));
+        this.exitMenuItem.Name = "exitMenuItem";
         this.exitMenuItem.Size = new System.Drawing.Size(185, 22);
         this.exitMenuItem.Text = "E&xit";
         this.exitMenuItem.ToolTipText = "Close Button.";
@@ -537,7 +535,7 @@ public sealed class MainForm: System.Windows.Forms.Form
         this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
         this.MaximizeBox = false;
         this.MinimizeBox = false;
-        this.Name = "iwPanelStatus";
+        this.Name = "MainForm";
         this.ShowIcon = false;
         this.ShowInTaskbar = false;
         this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
