@@ -68,7 +68,7 @@ public sealed class TurnIndicatorPA24Tests : IDisposable
 
     private void Tick()
     {
-        Drive.Handle(form, "Instrument_ValueChanged");
+        Drive.Handle(form, "dataTimer_Tick");
     }
 
     // Preferences: Standard Debug off puts the lamps under the autopilot.
@@ -87,7 +87,7 @@ public sealed class TurnIndicatorPA24Tests : IDisposable
     {
         Drive.Sim("AutoPilotData.AutoPilotOn=1");
         Tick();
-        Drive.Handle(form, "turnKnobTouchTimer_Tick", 10);
+        Drive.Handle(form, "lampTestTimer_Tick", 10);
     }
 
     [Fact]
@@ -95,15 +95,15 @@ public sealed class TurnIndicatorPA24Tests : IDisposable
     {
         Drive.Sim("FlightData.TurnRatePilot=6", "FlightData.Slip=0.5");
         Tick();
-        Drive.Handle(form, "timerTick");
+        Drive.Handle(form, "posTimer_Tick");
         Assert.Equal(0.6, Element<Slider>("turnPointer").Value, 6);
-        Drive.Handle(form, "timerTick", 5);
+        Drive.Handle(form, "posTimer_Tick", 5);
         Assert.Equal(3, Element<Slider>("turnPointer").Value, 6);
         Assert.Equal(0.5, Element<Slider>("slip").Value, 6);
 
         Drive.Sim("MiscData.Simulator=P3D V4");
         Tick();
-        Drive.Handle(form, "timerTick", 5);
+        Drive.Handle(form, "posTimer_Tick", 5);
         Assert.Equal(-7.9375, Element<Slider>("slip").Value, 6);
     }
 
@@ -147,15 +147,15 @@ public sealed class TurnIndicatorPA24Tests : IDisposable
         Drive.Sim("AutoPilotData.AutoPilotOn=1");
         Tick();
         Assert.Equal(new double[] { 1, 1, 1, 1, 1, 1, 1, 1 }, LampValues());
-        Assert.True(Drive.Field<Timer>(form, "turnKnobTouchTimer").Enabled);
-        Drive.Handle(form, "turnKnobTouchTimer_Tick", 2);
+        Assert.True(Drive.Field<Timer>(form, "lampTestTimer").Enabled);
+        Drive.Handle(form, "lampTestTimer_Tick", 2);
         Tick();
         Assert.Equal(new double[] { 1, 1, 0, 1, 1, 1, 1, 1 }, LampValues());
-        Drive.Handle(form, "turnKnobTouchTimer_Tick", 5);
+        Drive.Handle(form, "lampTestTimer_Tick", 5);
         Assert.Equal(new double[] { 0, 0, 0, 1, 0, 0, 0, 0 }, LampValues());
-        Drive.Handle(form, "turnKnobTouchTimer_Tick", 3);
+        Drive.Handle(form, "lampTestTimer_Tick", 3);
         Assert.Equal(new double[] { 0, 0, 0, 0, 0, 0, 0, 0 }, LampValues());
-        Assert.False(Drive.Field<Timer>(form, "turnKnobTouchTimer").Enabled);
+        Assert.False(Drive.Field<Timer>(form, "lampTestTimer").Enabled);
         Tick();
         Assert.Equal(1, Element<Slider>("sldInstPower").Value);
     }
