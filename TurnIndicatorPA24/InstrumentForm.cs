@@ -189,7 +189,7 @@ public sealed class InstrumentForm : Form
 
     private void Scale(double scale)
     {
-        this.Size = new Size((int)Math.Round((double)260 * scale), (int)Math.Round((double)260 * scale));
+        this.Size = new Size((int)Math.Round(260 * scale), (int)Math.Round(260 * scale));
 
         this.wdgInst.Size = this.Size;
         wdgInst.ZoomScale = scale;
@@ -435,15 +435,15 @@ public sealed class InstrumentForm : Form
 
             if (standardDebug == true)
             {
-                sldPowerFlag.Value = (double)MemoryMap.AnnunciatorData.data.CWL1;
-                sldInstPower.Value = (double)MemoryMap.AnnunciatorData.data.CWL2;
-                sldPitchTrim.Value = (double)MemoryMap.AnnunciatorData.data.CWL8;
-                sldTiltRight.Value = (double)MemoryMap.AnnunciatorData.data.CWL9;
-                sldApprox.Value = (double)MemoryMap.AnnunciatorData.data.CWL3;
-                sldTiltLeft.Value = (double)MemoryMap.AnnunciatorData.data.CWL4;
-                sldTurnDn.Value = (double)MemoryMap.AnnunciatorData.data.CWL5;
-                sldTurnUp.Value = (double)MemoryMap.AnnunciatorData.data.CWL6;
-                sldNav.Value = (double)MemoryMap.AnnunciatorData.data.CWL7;
+                sldPowerFlag.Value = MemoryMap.AnnunciatorData.data.CWL1;
+                sldInstPower.Value = MemoryMap.AnnunciatorData.data.CWL2;
+                sldPitchTrim.Value = MemoryMap.AnnunciatorData.data.CWL8;
+                sldTiltRight.Value = MemoryMap.AnnunciatorData.data.CWL9;
+                sldApprox.Value = MemoryMap.AnnunciatorData.data.CWL3;
+                sldTiltLeft.Value = MemoryMap.AnnunciatorData.data.CWL4;
+                sldTurnDn.Value = MemoryMap.AnnunciatorData.data.CWL5;
+                sldTurnUp.Value = MemoryMap.AnnunciatorData.data.CWL6;
+                sldNav.Value = MemoryMap.AnnunciatorData.data.CWL7;
             }
             else
             {
@@ -480,7 +480,7 @@ public sealed class InstrumentForm : Form
                 {
                     if (lampTestActive == false)
                     { 
-                    sldInstPower.Value = (double)MemoryMap.AutoPilotData.data.AutoPilotOn;
+                    sldInstPower.Value = MemoryMap.AutoPilotData.data.AutoPilotOn;
                     if (MemoryMap.AutoPilotData.data.AutoPilotOn > 0)
                     {
                         if (MemoryMap.MiscData.data.Simulator == "P3D V4")
@@ -503,12 +503,12 @@ public sealed class InstrumentForm : Form
                         }
                         else
                         {
-                            sldTiltRight.Value = (double)MemoryMap.AutoPilotData.data.TrimUpRequired;
-                            sldPitchTrim.Value = (double)MemoryMap.AutoPilotData.data.TrimDnRequired;
+                            sldTiltRight.Value = MemoryMap.AutoPilotData.data.TrimUpRequired;
+                            sldPitchTrim.Value = MemoryMap.AutoPilotData.data.TrimDnRequired;
                         }
-                        sldApprox.Value = (double)MemoryMap.AutoPilotData.data.AltitudeHold;
-                        sldTurnDn.Value = (double)MemoryMap.AutoPilotData.data.HeadingHold;
-                        sldTiltLeft.Value = (double)MemoryMap.AutoPilotData.data.WingLeveler;
+                        sldApprox.Value = MemoryMap.AutoPilotData.data.AltitudeHold;
+                        sldTurnDn.Value = MemoryMap.AutoPilotData.data.HeadingHold;
+                        sldTiltLeft.Value = MemoryMap.AutoPilotData.data.WingLeveler;
                         if (MemoryMap.AutoPilotData.data.NavHold > 0 && MemoryMap.AutoPilotData.data.ApproachHold == 0)
                         { 
                             sldTurnUp.Value = 2.0;
