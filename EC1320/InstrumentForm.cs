@@ -305,7 +305,7 @@ public sealed class InstrumentForm : Form
         acfpanel = this.widget1.Instrument.GetObject(StringDecoder.Get(-1306513797)) as PerpetuumSoft.Instrumentation.Model.Group;
 
         ResolveBezelSettings();
-        CustomToolTipData();
+        LoadUserSettings();
         PositionForm();
         ResetIPData();
 
@@ -341,7 +341,7 @@ public sealed class InstrumentForm : Form
         global::Utility.PowerUtils.initialize();
 
     }
-    private void CustomToolTipData()
+    private void LoadUserSettings()
     {
         if (global::Utility.IniFiles.ReadInstrumentIni(StringDecoder.Get(-1306514877), StringDecoder.Get(-1306514862)) != null)
         {
@@ -459,7 +459,7 @@ public sealed class InstrumentForm : Form
         OptionsDialog form = new OptionsDialog();
         form.ShowDialog();
         form.Dispose();
-        CustomToolTipData();
+        LoadUserSettings();
     }
 
     private void refreshToolStripMenuItem_Click(object sender, EventArgs e)
@@ -476,11 +476,11 @@ public sealed class InstrumentForm : Form
     }
     private void timer1_Tick(object sender, EventArgs e)
     {
-        string strAfterBoot;
+        string enduranceText;
         double dData;
         double dOldValue;
         bool isOn;
-        String[] components = new String[] { StringDecoder.Get(-1306513920), StringDecoder.Get(-1306513903) };
+        String[] buttons = new String[] { StringDecoder.Get(-1306513920), StringDecoder.Get(-1306513903) };
 
         MemoryMap.FuelData.read();
         MemoryMap.EngineData.read();
@@ -590,10 +590,10 @@ public sealed class InstrumentForm : Form
             double hourhand = Math.Floor(enduranceTime);
             double minutehand = enduranceTime - hourhand;
             minutehand *= 60;
-            strAfterBoot = hourhand.ToString(StringDecoder.Get(-1306513708)) + StringDecoder.Get(-1306513683) + minutehand.ToString(StringDecoder.Get(-1306513708));
-            this.endurance1.Value = Convert.ToDouble(strAfterBoot);
-            this.endurance2.Value = Convert.ToDouble(strAfterBoot);
-            this.endurance3.Value = Convert.ToDouble(strAfterBoot);
+            enduranceText = hourhand.ToString(StringDecoder.Get(-1306513708)) + StringDecoder.Get(-1306513683) + minutehand.ToString(StringDecoder.Get(-1306513708));
+            this.endurance1.Value = Convert.ToDouble(enduranceText);
+            this.endurance2.Value = Convert.ToDouble(enduranceText);
+            this.endurance3.Value = Convert.ToDouble(enduranceText);
 
             dData = global::MemoryMap.AcfSystemsData.data.Battery1Volts;
             dOldValue = this.batteryamps.Value;
@@ -759,7 +759,7 @@ public sealed class InstrumentForm : Form
 
             MemoryMap.ButtonData.getButtonPress();
 
-            if (System.Linq.Enumerable.Contains(components, MemoryMap.ButtonData.data.ButtonPressed))
+            if (System.Linq.Enumerable.Contains(buttons, MemoryMap.ButtonData.data.ButtonPressed))
             {
                 this.ButtonPressedFunction(MemoryMap.ButtonData.data.ButtonPressed);
                 MemoryMap.ButtonData.removeButtonPress();
