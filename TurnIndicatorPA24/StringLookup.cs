@@ -14,7 +14,7 @@ internal static class StringLookup
         { 1019735222, "iwPanelStatus" },
         { 1019735234, "bezel" },
         { 1019735284, "Hide Bezel" },
-        // knob press, compared in GeneralUse
+        // knob press, compared in SendKnobCommand
         { 1019735349, "PAASpress" },
         // sent on CommandChannel
         { 1019735358, "PA24_TURN_KNOB_PRESS" },
